@@ -100,8 +100,7 @@ public class EnemysData : MonoBehaviour
         }
         string dsc;
         string[] d = lines[((int)NormalType * 6) + 1 + (int)ColorType].Split('\t');
-        // This reads column 14, the same column the EXP getter reads.
-        dsc = d[14];
+        dsc = d[12];
         return int.Parse(dsc);
     }
 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Marks objects GameController destroys when the round stops.
+public interface IShootingDown
+{
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class MenuController : MonoBehaviour {
+	public static bool IsTutorial;
+	public static int TutorialPage;
+	public static bool BackButtonActive = true;
+	public static bool RunFromLoader;
+	public UpperBarcontroller upperBarcontroller;
+	public PopupController popupController;
+	public ShopController shopController;
+
+	void Awake () {
+		IsTutorial = PlayerPrefs.GetInt("TutorialDone", 0) == 0;
+	}
+
+	public void ShowShopBank (string msg) {
+		ShopController.Msg = msg;
+		// Set before Show, so the first-purchase bonus panel's own back action can replace it.
+		Global.BackAction = Back;
+		((IPane)shopController).Show();
+	}
+
+	public void Back () {
+		((IPane)shopController).Hide();
+	}
+}

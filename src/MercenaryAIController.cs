@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MercenaryAIController : MonoBehaviour {
+	public GameController gameController;
+	public float HP = 100f;
+}

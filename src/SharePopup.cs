@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class SharePopup : MonoBehaviour {
+	public static bool Share;
+}

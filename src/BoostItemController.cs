@@ -360,31 +360,31 @@ public class BoostItemController : MonoBehaviour {
 	/// Called only from the confirm popup in Buy. Adds two uses, then refreshes the counters.
 	/// </summary>
 	private void BuyDoubleFatal(){
-		Unibiller.DebitBalance("GoldCoins", -5000);
+		Unibiller.DebitBalance("GoldCoins", 5);
 		Global.AddBoostAmount (BoostEnum.DOUBLE_FATAL, 2);
 		UpdateBoostAmount ();
 	}
 
 	private void BuyDoubleExp(){
-		Unibiller.DebitBalance("GoldCoins", -8000);
+		Unibiller.DebitBalance("GoldCoins", 8);
 		Global.AddBoostAmount (BoostEnum.DOUBLE_EXPERIENCE, 2);
 		UpdateBoostAmount ();
 	}
 	
 	private void BuyFireRateUp(){
-		Unibiller.DebitBalance("GoldCoins", -6000);
+		Unibiller.DebitBalance("GoldCoins", 6);
 		Global.AddBoostAmount (BoostEnum.FIRE_RATE_UP, 2);
 		UpdateBoostAmount ();
 	}
 	
 	private void BuyPowerUp(){
-		Unibiller.DebitBalance("GoldCoins", -8000);
+		Unibiller.DebitBalance("GoldCoins", 8);
 		Global.AddBoostAmount (BoostEnum.POWER_UP, 2);
 		UpdateBoostAmount ();
 	}
 	
 	private void BuyDoubleCash(){
-		Unibiller.DebitBalance("GoldCoins", -10);
+		Unibiller.DebitBalance("GoldCoins", 10);
 		Global.AddBoostAmount (BoostEnum.DOUBLE_CASH, 2);
 		UpdateBoostAmount ();
 	}
@@ -397,13 +397,13 @@ public class BoostItemController : MonoBehaviour {
 		UpdateBoostAmount ();
 	}
 	private void BuyNoReload(){
-		Unibiller.DebitBalance("GoldCoins", -300);
+		Unibiller.DebitBalance("GoldCoins", 300);
 		Global.SetBoostAmountICloude(BoostEnum.NO_RELOAD,1);
 		Clear();
 		UpdateBoostAmount ();
 	}
 	private void BuyInfiBullets(){
-		Unibiller.DebitBalance("GoldCoins", -1000);
+		Unibiller.DebitBalance("GoldCoins", 1000);
 		Global.SetBoostAmountICloude(BoostEnum.INFINITE_BULLETS,1);
 		Clear();
 		UpdateBoostAmount ();

@@ -43,10 +43,8 @@ public class ShopItemController : MonoBehaviour {
 
     public void UpdateAmount()
     {
-        // These two assignments are crossed over: the medkit label shows the grenade count and the
-        // grenade label shows the medkit count.
-        MedkitAmount.text = "x" + (Global.Grenade).ToString();
-        GranadeAmount.text = "x" + (Global.Medkit).ToString();
+        MedkitAmount.text = "x" + (Global.Medkit).ToString();
+        GranadeAmount.text = "x" + (Global.Grenade).ToString();
         upperBarcontroller.UpdateStats();
     }
 	

@@ -32,8 +32,10 @@ public class iTween : MonoBehaviour {
 
 	static void Launch(GameObject target, Hashtable args, string kind, Vector3 from, Vector3 to) {
 		foreach (iTween old in target.GetComponents<iTween>())
-			if (old.kind == kind)
+			if (old.kind == kind) {
+				old.enabled = false;
 				Destroy(old);
+			}
 		iTween tw = target.AddComponent<iTween>();
 		tw.kind = kind;
 		tw.from = from;

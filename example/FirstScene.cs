@@ -31,7 +31,7 @@ public static class FirstScene
 		Host.RegisterScene("Menu3.0", () => Menu(bankItem));
 	}
 
-	static GameObject BankItemPrefab()
+	public static GameObject BankItemPrefab()
 	{
 		BankItem item = new GameObject("BankItem").AddComponent<BankItem>();
 		item.MoneyPlaceHolder = Child("Money", item.transform).AddComponent<SpriteRenderer>();

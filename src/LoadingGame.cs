@@ -124,13 +124,12 @@ public class LoadingGame : MonoBehaviour
         if (MissionData.GameModeToRun != GameModeEnum.KillBoss)
         {
 
-            // EnemyID 0 shows no model, but the next check still passes for it and reads
-            // zombiedesc[-1].
+            // EnemyID 0 shows no model and no description.
             if (EnemyID != 0)
             {
                 Zombies[(EnemyID - 1) / 5].SetActive(true);
             }
-            if (EnemyID <= zombiedesc.Length)
+            if (EnemyID != 0 && EnemyID <= zombiedesc.Length)
             {
                 ZombieDesc.text = zombiedesc[EnemyID - 1];
             }

@@ -44,9 +44,11 @@ public static class MissionData
 		return int.Parse(s, CultureInfo.InvariantCulture);
 	}
 
+	// Mission 0 (none chosen yet, as in the tutorial) has no row and no enemy to show.
 	public static int GetZombieIDinLoader(int Mission)
 	{
-		return GetInt(GetRow(Mission)[4]);
+		string[] d = GetRow(Mission);
+		return d == null ? 0 : GetInt(d[4]);
 	}
 
 	public static string GetMissionScene()

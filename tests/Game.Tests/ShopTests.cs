@@ -18,17 +18,7 @@ public class ShopScene
 
 	public ShopScene()
 	{
-		GameObject item = Host.Prefab(() => {
-			BankItem b = Go("BankItem").AddComponent<BankItem>();
-			b.MoneyPlaceHolder = b.gameObject.AddComponent<SpriteRenderer>();
-			b.FakeCurrency = Text("Fake", b.transform);
-			b.RealCurrency = Text("Real", b.transform);
-			b.Cost = Text("Cost", b.transform);
-			b.BigSale = Go("BigSale", b.transform, false);
-			b.MostPopular = Go("MostPopular", b.transform, false);
-			b.BgColored = Go("BgColored", b.transform, false);
-			return b.gameObject;
-		});
+		GameObject item = Host.Prefab(FirstScene.BankItemPrefab);
 		Host.Build(() => {
 			Menu = Go("Menu").AddComponent<MenuController>();
 			Menu.gameObject.AddComponent<Clicker>();

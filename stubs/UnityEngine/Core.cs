@@ -165,9 +165,7 @@ namespace UnityEngine
 			return Host.StartRoutine(this, (IEnumerator)m.Invoke(this, null), methodName);
 		}
 		public void StopCoroutine(string methodName) { Host.StopRoutines(this, methodName); }
-		public void StopAllCoroutines() { Host.StopRoutines(this, null); }
 		public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Pending(this, methodName, Time.time + time)); }
-		public void CancelInvoke() { Host.invokes.RemoveAll(p => p.target == this); }
 	}
 
 	public class YieldInstruction { }
@@ -212,8 +210,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		// Parents only offset their children: no parent rotation or scale is applied.
 		public Vector3 position
 		{

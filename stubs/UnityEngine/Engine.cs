@@ -18,12 +18,11 @@ namespace UnityEngine
 		public static int frameCount { get; internal set; }
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -31,11 +30,10 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static KeyCode keyDown;
-		internal static bool mouseDown, mouseUp;
+		internal static bool mouseUp;
 		internal static Touch[] touches = new Touch[0];
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && keyDown == key; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
@@ -87,7 +85,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public enum ThreadPriority { Low, BelowNormal, Normal, High }
@@ -142,8 +139,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { }
 	}
@@ -151,11 +146,6 @@ namespace UnityEngine
 	public static class Shader
 	{
 		public static void WarmupAllShaders() { }
-	}
-
-	public static class Debug
-	{
-		public static void Log(object message) { Console.Error.WriteLine(message); }
 	}
 
 	public class Sprite : Object { }
@@ -191,11 +181,9 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 }
 

@@ -102,7 +102,6 @@ namespace UnityEngine
 			pointerTarget = go;
 			pointerMessage = message;
 			Input.mousePosition = screenPos;
-			Input.mouseDown = message == "OnMouseDown";
 			Input.mouseUp = message == "OnMouseUp";
 			Step();
 		}
@@ -151,7 +150,6 @@ namespace UnityEngine
 				DestroyNow(p.target);
 			}
 			Input.keyDown = KeyCode.None;
-			Input.mouseDown = false;
 			if (Input.mouseUp) pointerTarget = null;
 			Input.mouseUp = false;
 			pointerMessage = null;

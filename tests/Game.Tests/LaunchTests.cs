@@ -43,15 +43,21 @@ public class LaunchTests : GameTest
 	}
 
 	[Fact]
-	public void PrefsAreKeptOnceTheTutorialIsDone()
+	public void PrefsAreKeptOnceTheTutorialIsDoneAndTodaysKillsStartOnANewDay()
 	{
 		PlayerPrefs.SetInt("TutorialDone", 1);
 		PlayerPrefs.SetInt("Lvl", 4);
 		Global.SesionCounter = 2;
+		Global.ZombieKilledToday = 7;
+		Application.internetReachability = NetworkReachability.NotReachable;
 		Launch();
 		Host.Seconds(1f);
 		Assert.Equal(4, Global.Lvl);
 		Assert.Equal(3, Global.SesionCounter);
+		Assert.Equal(0, Global.ZombieKilledToday);
+		Global.ZombieKilledToday = 3;
+		Global.Init();
+		Assert.Equal(3, Global.ZombieKilledToday);
 	}
 
 	[Fact]

@@ -73,10 +73,10 @@ public class BankItemsController : MonoBehaviour {
 
 	IEnumerator MoveToFocus(){
         yield return 0;
-		// Steps 0.1 per frame toward -(BankFocus - 1). For example, BankFocus 3 targets -2 and
-		// takes about 20 frames; BankFocus 1 ends at once.
+		// Steps 0.1 per frame toward -(BankFocus - 1), from either side. For example, BankFocus 3
+		// targets -2 and takes about 20 frames from the top; BankFocus 1 at the top ends at once.
 		while (Mathf.Abs (actualPosition - - (BankFocus - 1)) > 0.1f) {
-			actualPosition += - (BankFocus - 1) * 0.1f;
+			actualPosition += Mathf.Sign(- (BankFocus - 1) - actualPosition) * 0.1f;
 			for(int i = 0; i < BankItems.Length; i++){
 				// Item i sits at y = 160 - 165 * (actualPosition + i). At actualPosition -2, item
 				// 2 is at y 160, the top slot.

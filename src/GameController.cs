@@ -137,6 +137,7 @@ public class GameController : MonoBehaviour
     private IEnumerator Start()
     {
         isInGame = true;
+        inGame = false;
         SharePopup.Share = false;
         Global.GameCounterInRow++;
         AdManager.IncrementGameCounter();

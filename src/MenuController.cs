@@ -11,13 +11,31 @@ public class MenuController : MonoBehaviour {
 
 	void Awake () {
 		IsTutorial = PlayerPrefs.GetInt("TutorialDone", 0) == 0;
+		ShopController.ShowFPB = true;
 	}
 
-	// Escape runs the menu's current back action once, as the loader and the round do.
+	// A menu load that the loader did not start builds the bank and refreshes the bar here; on the
+	// launch's load the loader does it once the catalogue is registered.
+	void Start () {
+		if (!RunFromLoader) {
+			shopController.bankItemsController.Init();
+			upperBarcontroller.UpdateStats();
+		}
+		RunFromLoader = false;
+	}
+
+	// Back priority, as in the round: the registered back action (run once, then cleared), then the
+	// open shop, then the exit popup. While the loader is there, it answers Back.
 	void Update () {
-		if (Input.GetKeyDown(KeyCode.Escape) && BackButtonActive && Global.BackAction != null) {
+		if (!Input.GetKeyDown(KeyCode.Escape) || !BackButtonActive || Loader.instance != null)
+			return;
+		if (Global.BackAction != null) {
 			Global.BackAction();
 			Global.BackAction = null;
+		} else if (shopController.Fade.activeSelf) {
+			Back();
+		} else {
+			popupController.ShowExitPopup();
 		}
 	}
 

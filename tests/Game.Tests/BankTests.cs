@@ -23,9 +23,9 @@ public class BankTests : GameTest
 		Assert.Equal("0,99 €", items[5].Cost.text);
 		BankItemsController.BankFocus = 6;
 		s.Popups.GoToShop();
-		Host.Seconds(1f);
-		Assert.Equal(160f, Y(items[5]));
-		Assert.Equal(-5f, Y(items[6]));
+		Host.Seconds(2f);
+		Assert.Equal(160f, Y(items[5]), 2);
+		Assert.Equal(-5f, Y(items[6]), 2);
 		Unibiller.AllowNextPurchase();
 		ShopScene.Tap(items[6].gameObject);
 		Assert.Equal(235000m, ShopScene.Silver);
@@ -69,6 +69,21 @@ public class BankTests : GameTest
 		Host.Seconds(0.5f);
 		ShopScene.Tap(go);
 		Assert.Equal(125m, ShopScene.Gold);
+	}
+
+	// The focus move settles on BankFocus from below it and from above it.
+	[Fact]
+	public void FocusMoveSettlesFromEitherSide()
+	{
+		ShopScene s = new ShopScene();
+		BankItem[] items = Items(s);
+		foreach (int focus in new[] { 8, 6, 1 })
+		{
+			BankItemsController.BankFocus = focus;
+			s.Shop.SwitchMenu(ShopEnum.BANK);
+			Host.Seconds(3f);
+			Assert.Equal(160f, Y(items[focus - 1]), 2);
+		}
 	}
 
 	[Fact]

@@ -42,6 +42,23 @@ public class LaunchTests : GameTest
 		Assert.Contains("x3600000", Host.ScreenTexts());
 	}
 
+	// The launch's Back closes the notice only; once the loader is gone the menu's Back toggles the exit popup.
+	[Fact]
+	public void LaunchBackClosesTheNoticeButNotIntoTheExitPopup()
+	{
+		FirstScene.Register();
+		ShopScene menu = new ShopScene(true);
+		Loader loader = FirstScene.Build();
+		UntilNotice(loader);
+		Assert.Equal(10, menu.Bank.GetComponentsInChildren<BankItem>().Length);
+		Host.PressKey(KeyCode.Escape);
+		Assert.False(loader.privacyPolicyPopup.gameObject.activeSelf || menu.Popups.ExitPopup.activeSelf);
+		Host.Seconds(0.5f);
+		Assert.True(loader == null);
+		Host.PressKey(KeyCode.Escape);
+		Assert.True(menu.Popups.ExitPopup.activeSelf);
+	}
+
 	[Fact]
 	public void PrefsAreKeptOnceTheTutorialIsDoneAndTodaysKillsStartOnANewDay()
 	{

@@ -10,7 +10,7 @@ public class MissionLoadingTests : GameTest
 
 	LoadingGame Open(int mission)
 	{
-		foreach (string s in new[] { "Level_02", "Level_03", "Level_04" }) Host.RegisterScene(s, () => { loaded = s; round = RoundTests.Round(); });
+		foreach (string s in new[] { "Level_01", "Level_02", "Level_03", "Level_04" }) Host.RegisterScene(s, () => { loaded = s; round = RoundTests.Round(); });
 		if (mission != 0) MissionData.MissionToRun = mission;
 		LoadingGame lg = null;
 		Host.Build(() =>
@@ -60,6 +60,25 @@ public class MissionLoadingTests : GameTest
 		Assert.Null(Global.BackAction);
 		Assert.True(round.playercontroller.gameObject.activeSelf);
 		Assert.Equal(7, round.Mission);
+	}
+
+	// Job 14: the session's second round starts when Back dismisses its loading screen instead of winning at once.
+	[Fact]
+	public void SecondRoundStartsWhenBackDismissesItsLoadingScreen()
+	{
+		LoadingGame lg = Open(7);
+		Host.Seconds(2.5f);
+		lg.CloseLoader();
+		Host.Frame();
+		Assert.True(GameController.inGame);
+		lg = Open(4);
+		Host.Seconds(2.5f);
+		Host.PressKey(KeyCode.Escape);
+		Host.Seconds(2f);
+		Assert.False(GameController.isPause);
+		Assert.DoesNotContain("MISSION COMPLETE", Host.ScreenTexts());
+		Assert.True(round.playercontroller.gameObject.activeSelf);
+		Assert.Equal(4, round.Mission);
 	}
 
 	[Fact]

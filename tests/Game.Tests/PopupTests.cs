@@ -29,6 +29,7 @@ public abstract class MenuTest : GameTest
 			r.Cost = Text("Cost", t); r.ColorBg = Child("ColorBg", t, false);
 			return r.gameObject;
 		});
+		MenuController.RunFromLoader = true;
 		Host.Build(() =>
 		{
 			UpperBarcontroller bar = Add<UpperBarcontroller>("UpperBar");
@@ -150,6 +151,25 @@ public class PopupTests : MenuTest
 		popup.CheckItSuggestionPopup();
 		Assert.True(popup.ExitPopup.activeSelf && !popup.SuggestionPopup.activeSelf);
 		popup.ShowExitPopup();
+		Assert.False(popup.ExitPopup.activeSelf);
+	}
+
+	// Job 9, Back in the menu: the bonus panel's step, a popup closed by its button, then the shop, then the
+	// exit popup, which Back toggles.
+	[Fact]
+	public void BackRunsTheBackActionThenClosesTheShopThenTogglesTheExitPopup()
+	{
+		BuildMenu();
+		menu.ShowShopBank("");
+		Host.PressKey(KeyCode.Escape);
+		popup.ShowBuyItemGoldPopup(5, null, null);
+		popup.Button2();
+		Assert.True(shop.Fade.activeSelf);
+		Host.PressKey(KeyCode.Escape);
+		Assert.False(shop.Fade.activeSelf || popup.ExitPopup.activeSelf);
+		Host.PressKey(KeyCode.Escape);
+		Assert.True(popup.ExitPopup.activeSelf);
+		Host.PressKey(KeyCode.Escape);
 		Assert.False(popup.ExitPopup.activeSelf);
 	}
 

@@ -52,6 +52,26 @@ public class ReturnToMenuTests : GameTest
 		Assert.Equal(shown, Global.BackAction != null);
 	}
 
+	// Job 2 then job 3: the menu loaded after a round builds its own bank and bar; the bank opens on BankFocus.
+	[Fact]
+	public void MenuAfterARoundBuildsItsBankAndBar()
+	{
+		new ShopScene();
+		FirstScene.Register();
+		ShopScene menu = new ShopScene(true);
+		Unibiller.CreditBalance("GoldCoins", 40);
+		BankItemsController.BankFocus = 6;
+		LoadingAdHack.ShowOverlay();
+		Host.Frame(2);
+		BankItem[] items = menu.Bank.GetComponentsInChildren<BankItem>();
+		Assert.Equal(10, items.Length);
+		Assert.Equal("x37500", items[5].RealCurrency.text);
+		Assert.Equal("40", menu.Menu.upperBarcontroller.Gold.text);
+		menu.Popups.GoToShop();
+		Host.Seconds(2f);
+		Assert.Equal(160f, items[5].transform.localPosition.y, 2);
+	}
+
 	[Fact]
 	public void DueRaterComesFirstAndItsCloseClearsBack()
 	{

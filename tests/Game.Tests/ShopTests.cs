@@ -16,57 +16,67 @@ public class ShopScene
 	static GameObject Go(string name, Transform parent = null, bool active = true) { return FirstScene.Child(name, parent, active); }
 	static TextMesh Text(string name, Transform parent) { return FirstScene.Text(name, parent); }
 
-	public ShopScene()
+	/// <summary>Built now, as the loader's launch leaves it; or, with asScene, registered as Menu3.0 for a later load.</summary>
+	public ShopScene(bool asScene = false)
 	{
 		GameObject item = Host.Prefab(FirstScene.BankItemPrefab);
-		Host.Build(() => {
-			Menu = Go("Menu").AddComponent<MenuController>();
-			Menu.gameObject.AddComponent<Clicker>();
-			UpperBarcontroller bar = Menu.upperBarcontroller = Go("UpperBar").AddComponent<UpperBarcontroller>();
-			bar.Gold = Text("Gold", bar.transform);
-			bar.Silver = Text("Silver", bar.transform);
-			Go("Weapons").AddComponent<WeaponController>();
-			Popups = Menu.popupController = Go("Popups").AddComponent<PopupController>();
-			Popups.menuController = Menu;
-			Popups.InfoPupup = Go("Info", Popups.transform, false);
-			Popups.InfoPopupDesc = Text("InfoDesc", Popups.InfoPupup.transform);
-			Shop = Menu.shopController = Go("Shop").AddComponent<ShopController>();
-			Shop.menuController = Menu;
-			Shop.ShowHideSound = Shop.gameObject.AddComponent<AudioSource>();
-			Shop.Fade = Go("Fade", Shop.transform, false);
-			Shop.LeftBook = Go("LeftBook", Shop.transform);
-			Shop.RightBook = Go("RightBook", Shop.transform);
-			Shop.LeftBook.transform.position = new Vector3(-520, 0, 0);
-			Shop.RightBook.transform.position = new Vector3(800, 0, 0);
-			Shop.BankIco = Go("BankIco", Shop.transform);
-			Shop.BoostIco = Go("BoostIco", Shop.transform);
-			Shop.ItemIco = Go("ItemIco", Shop.transform);
-			foreach (GameObject ico in new[] { Shop.BankIco, Shop.BoostIco, Shop.ItemIco }) ico.AddComponent<SpriteRenderer>();
-			Shop.BankMenu = Go("BankMenu", Shop.transform, false);
-			Shop.BoostMenu = Go("BoostMenu", Shop.transform, false);
-			Shop.ItemsMenu = Go("ItemsMenu", Shop.transform, false);
-			Bank = Shop.bankItemsController = Go("BankList").AddComponent<BankItemsController>();
-			Bank.BankItemPrefab = item;
-			Bank.upperBarcontroller = bar;
-			Bank.bankSprites = Enumerable.Range(0, 10).Select(i => new Sprite()).ToArray();
-			Pack = Go("MegaPack", Shop.BankMenu.transform).AddComponent<SinglePurchaseItem>();
-			Pack.IAPValue = "MEGADOUBLEPACK";
-			Pack.Price = Text("Price", Pack.transform);
-			Pack.Gold = Text("PackGold", Pack.transform);
-			Pack.Silver = Text("PackSilver", Pack.transform);
-			Shop.FirstPurchaseBonus = Go("FirstPurchaseBonus", Shop.transform);
-			Bonus = Shop.FirstPurchaseBonus.AddComponent<ShopFirstPurchaseBonus>();
-			Bonus.shopController = Shop;
-			Bonus.transform.position = new Vector3(0, -790, 0);
-			foreach (string f in new[] { "DOUBLE_CASH", "DOUBLE_EXPERIENCE", "DOUBLE_FATAL", "FIRE_RATE_UP", "POWER_UP", "GoldCoins", "SilverCoins", "Grenade", "Medkit" })
-				typeof(ShopFirstPurchaseBonus).GetField(f).SetValue(Bonus, Text(f, Bonus.transform));
-			WriteCurrency label = Go("GoldLabel").AddComponent<WriteCurrency>();
-			label.currencytext = GoldLabel = Text("Label", label.transform);
-		});
+		if (asScene) {
+			Host.RegisterScene("Menu3.0", () => Wire(item));
+			return;
+		}
+		MenuController.RunFromLoader = true;
+		Host.Build(() => Wire(item));
 		// Loader.Load, once the menu has started: the catalogue, then the bank list.
 		Host.Frame();
 		ShopController.InitUnibill();
 		Bank.Init();
+	}
+
+	void Wire(GameObject item)
+	{
+		Menu = Go("Menu").AddComponent<MenuController>();
+		Menu.gameObject.AddComponent<Clicker>();
+		UpperBarcontroller bar = Menu.upperBarcontroller = Go("UpperBar").AddComponent<UpperBarcontroller>();
+		bar.Gold = Text("Gold", bar.transform);
+		bar.Silver = Text("Silver", bar.transform);
+		Go("Weapons").AddComponent<WeaponController>();
+		Popups = Menu.popupController = Go("Popups").AddComponent<PopupController>();
+		Popups.menuController = Menu;
+		Popups.InfoPupup = Go("Info", Popups.transform, false);
+		Popups.InfoPopupDesc = Text("InfoDesc", Popups.InfoPupup.transform);
+		Popups.ExitPopup = Go("Exit", Popups.transform, false);
+		Shop = Menu.shopController = Go("Shop").AddComponent<ShopController>();
+		Shop.menuController = Menu;
+		Shop.ShowHideSound = Shop.gameObject.AddComponent<AudioSource>();
+		Shop.Fade = Go("Fade", Shop.transform, false);
+		Shop.LeftBook = Go("LeftBook", Shop.transform);
+		Shop.RightBook = Go("RightBook", Shop.transform);
+		Shop.LeftBook.transform.position = new Vector3(-520, 0, 0);
+		Shop.RightBook.transform.position = new Vector3(800, 0, 0);
+		Shop.BankIco = Go("BankIco", Shop.transform);
+		Shop.BoostIco = Go("BoostIco", Shop.transform);
+		Shop.ItemIco = Go("ItemIco", Shop.transform);
+		foreach (GameObject ico in new[] { Shop.BankIco, Shop.BoostIco, Shop.ItemIco }) ico.AddComponent<SpriteRenderer>();
+		Shop.BankMenu = Go("BankMenu", Shop.transform, false);
+		Shop.BoostMenu = Go("BoostMenu", Shop.transform, false);
+		Shop.ItemsMenu = Go("ItemsMenu", Shop.transform, false);
+		Bank = Shop.bankItemsController = Go("BankList").AddComponent<BankItemsController>();
+		Bank.BankItemPrefab = item;
+		Bank.upperBarcontroller = bar;
+		Bank.bankSprites = Enumerable.Range(0, 10).Select(i => new Sprite()).ToArray();
+		Pack = Go("MegaPack", Shop.BankMenu.transform).AddComponent<SinglePurchaseItem>();
+		Pack.IAPValue = "MEGADOUBLEPACK";
+		Pack.Price = Text("Price", Pack.transform);
+		Pack.Gold = Text("PackGold", Pack.transform);
+		Pack.Silver = Text("PackSilver", Pack.transform);
+		Shop.FirstPurchaseBonus = Go("FirstPurchaseBonus", Shop.transform);
+		Bonus = Shop.FirstPurchaseBonus.AddComponent<ShopFirstPurchaseBonus>();
+		Bonus.shopController = Shop;
+		Bonus.transform.position = new Vector3(0, -790, 0);
+		foreach (string f in new[] { "DOUBLE_CASH", "DOUBLE_EXPERIENCE", "DOUBLE_FATAL", "FIRE_RATE_UP", "POWER_UP", "GoldCoins", "SilverCoins", "Grenade", "Medkit" })
+			typeof(ShopFirstPurchaseBonus).GetField(f).SetValue(Bonus, Text(f, Bonus.transform));
+		WriteCurrency label = Go("GoldLabel").AddComponent<WriteCurrency>();
+		label.currencytext = GoldLabel = Text("Label", label.transform);
 	}
 
 	public static decimal Gold { get { return Unibiller.GetCurrencyBalance("GoldCoins"); } }
@@ -89,6 +99,7 @@ public class ShopTests : GameTest
 	public void Job5_ShopPaneSlidesInOnTheBankTabSwitchesTabsAndBackSlidesItOut()
 	{
 		Host.SetScreen(1560, 720);
+		Global.FirstPurchaseBonusRewarded = true;
 		ShopScene s = new ShopScene();
 		ShopController shop = s.Shop;
 		s.Popups.GoToShop("itemsstore.Grnd.InM1.");
@@ -114,12 +125,12 @@ public class ShopTests : GameTest
 		Assert.Equal(new Vector3(940, 0, 0), Pos(shop.RightBook));
 	}
 
-	// Job 6, First-purchase bonus panel: slides in before the books; a tap opens the shop and slides it away.
+	// Job 6, First-purchase bonus panel: the menu asks for it, it slides in before the books at the first
+	// opening of the visit, a tap opens the shop and slides it away; the second opening shows the books.
 	[Fact]
 	public void Job6_FirstPurchaseBonusPanelComesFirstAndATapOpensTheBooks()
 	{
 		ShopScene s = new ShopScene();
-		ShopController.ShowFPB = true;
 		s.Popups.GoToShop();
 		Host.Seconds(1f);
 		Assert.Equal(Vector3.zero, Pos(s.Bonus.gameObject));
@@ -129,13 +140,18 @@ public class ShopTests : GameTest
 		Host.Seconds(1f);
 		Assert.Equal(new Vector3(0, -790, 0), Pos(s.Bonus.gameObject));
 		Assert.Equal(new Vector3(-280, 0, 0), Pos(s.Shop.LeftBook));
+		s.Menu.Back();
+		Host.Seconds(1f);
+		s.Popups.GoToShop();
+		Host.Seconds(1f);
+		Assert.Equal(new Vector3(0, -790, 0), Pos(s.Bonus.gameObject));
+		Assert.Equal(new Vector3(-280, 0, 0), Pos(s.Shop.LeftBook));
 	}
 
 	[Fact]
 	public void FirstPurchaseBonusPanelIsSkippedOnceRewarded()
 	{
 		ShopScene s = new ShopScene();
-		ShopController.ShowFPB = true;
 		Global.FirstPurchaseBonusRewarded = true;
 		s.Popups.GoToShop();
 		Host.Seconds(1f);

@@ -94,7 +94,7 @@ public class ShopTests : GameTest
 {
 	static Vector3 Pos(GameObject go) { return go.transform.position; }
 
-	// Job 5, Shop pane: opened on the bank tab, tabs switched, closed by Back.
+	// Job 5, Shop pane: opened on the bank tab (no bonus panel once it is rewarded), tabs switched, closed by Back.
 	[Fact]
 	public void Job5_ShopPaneSlidesInOnTheBankTabSwitchesTabsAndBackSlidesItOut()
 	{
@@ -107,6 +107,7 @@ public class ShopTests : GameTest
 		Assert.True(shop.Fade.activeSelf && shop.BankMenu.activeSelf && !shop.BoostMenu.activeSelf);
 		Assert.True(shop.ShowHideSound.isPlaying);
 		Host.Seconds(1f);
+		Assert.Equal(new Vector3(0, -790, 0), Pos(s.Bonus.gameObject));
 		Assert.Equal(new Vector3(-420, 0, 0), Pos(shop.LeftBook));
 		Assert.Equal(new Vector3(140, 0, 0), Pos(shop.RightBook));
 		Assert.Equal(Vector3.one * 1.15f, shop.BankIco.transform.localScale);
@@ -142,17 +143,6 @@ public class ShopTests : GameTest
 		Assert.Equal(new Vector3(-280, 0, 0), Pos(s.Shop.LeftBook));
 		s.Menu.Back();
 		Host.Seconds(1f);
-		s.Popups.GoToShop();
-		Host.Seconds(1f);
-		Assert.Equal(new Vector3(0, -790, 0), Pos(s.Bonus.gameObject));
-		Assert.Equal(new Vector3(-280, 0, 0), Pos(s.Shop.LeftBook));
-	}
-
-	[Fact]
-	public void FirstPurchaseBonusPanelIsSkippedOnceRewarded()
-	{
-		ShopScene s = new ShopScene();
-		Global.FirstPurchaseBonusRewarded = true;
 		s.Popups.GoToShop();
 		Host.Seconds(1f);
 		Assert.Equal(new Vector3(0, -790, 0), Pos(s.Bonus.gameObject));

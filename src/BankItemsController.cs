@@ -112,6 +112,7 @@ public class BankItemsController : MonoBehaviour {
 				BankItems[i].gameObject.transform.localPosition = new Vector3(135, 160f - 165f * (actualPosition + i), -1);
 			}
 		}else if(kick != 0 && !onTouch){
+			kick = 0;
 			StartCoroutine (SetAtNearest());
 		}
 		
@@ -161,7 +162,7 @@ public class BankItemsController : MonoBehaviour {
 
 	public void OnTouchDown1()
 	{
-        StopCoroutine("SetAtNearest");
+        StopAllCoroutines();
 		time = Time.time;
 		onTouch = true;
 		// Stores the finger's viewport height times 5, negated, so dragging the full screen height

@@ -74,6 +74,7 @@ public class BoostItemController : MonoBehaviour {
 				BoostItems[i].gameObject.transform.localPosition = new Vector3(135, 160f - 120f * (actualPosition + i), -1);
 			}
 		}else if(kick != 0 && !onTouch){
+			kick = 0;
 			StartCoroutine (SetAtNearest());
 		}
 		
@@ -144,7 +145,7 @@ public class BoostItemController : MonoBehaviour {
 	
 	public void OnTouchDown1()
 	{
-        StopCoroutine("SetAtNearest");
+        StopAllCoroutines();
 		time = Time.time;
 		onTouch = true;
 		startPosition = -Camera.main.ScreenToViewportPoint(Input.mousePosition).y * 5f;

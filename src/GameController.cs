@@ -229,11 +229,11 @@ public class GameController : MonoBehaviour
     {
         if (TutorialController.bool_time_to_pass_InGame)
         {
-            TutorialController.time_to_pass_InGame += Time.realtimeSinceStartup;
+            TutorialController.time_to_pass_InGame += Time.deltaTime;
         }
         if (TutorialController.bool_time_to_pass_minus_directions_InGame)
         {
-            TutorialController.time_to_pass_minus_directions_InGame += Time.realtimeSinceStartup;
+            TutorialController.time_to_pass_minus_directions_InGame += Time.deltaTime;
         }
         // Back key priority: an open share popup, then a registered BackAction (run once, then
         // cleared), then the silver shop, then pause or resume.
@@ -289,8 +289,8 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Checks the win condition for the current mode, then player death. Both can fire in the same
-    /// frame.
+    /// Checks the win condition for the current mode, then player death unless the win stopped the
+    /// round in this frame.
     /// </summary>
     private void UpdateRequiremen()
     {
@@ -351,7 +351,7 @@ public class GameController : MonoBehaviour
                 break;
         }
         // HP is truncated, so any value below 1 counts as dead.
-        if ((int)playercontroller.HP <= 0)
+        if ((int)playercontroller.HP <= 0 && !isPause)
         {
             Dead();
         }
@@ -513,7 +513,7 @@ public class GameController : MonoBehaviour
         Global.HealthLeft = (int)this.playercontroller.HP;
         Global.TotalGameCounter++;
         // A loss zeroes both rewards, so no daily bonus can raise them.
-        if (this.playercontroller.HP <= 0f)
+        if ((int)this.playercontroller.HP <= 0)
         {
             Global.MissionDDone++;
             this.gameplayMissionStatus.Lose();

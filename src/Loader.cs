@@ -174,7 +174,7 @@ public class Loader : MonoBehaviour {
     }
 
     void InterstitialClosed() {
-        if (gameObject != null) {
+        if (this != null) {
             Destroy(gameObject);
             gameObject.SetActive(false);
         }

@@ -50,9 +50,8 @@ public class PurchaseData : MonoBehaviour
 	    {
 		string[] linesd = lines[i].Split('\t');            
 
-		// The raw column 7 may still end in '\r' on the last field, so a match needs the SKU to
-		// carry it too.
-		if (linesd[7] == SKU) // IAPID
+		// Strips '\r' from column 7, the last field, before comparing.
+		if (linesd[7].Replace("\r",string.Empty) == SKU) // IAPID
 		    {
 			return true;
 		    }
@@ -96,7 +95,7 @@ public class PurchaseData : MonoBehaviour
 	    {
 		string[] linesd = lines[i].Split('\t');            
 
-		if (linesd[7] == IAPID)
+		if (linesd[7].Replace("\r",string.Empty) == IAPID)
 		    {
 			res = i;
 			return res;

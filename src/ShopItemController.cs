@@ -82,6 +82,7 @@ public class ShopItemController : MonoBehaviour {
 	    {
 	        if (kick != 0 && !onTouch)
 	        {
+	            kick = 0;
 	            StartCoroutine(SetAtNearest());
 	        }
 	    }
@@ -128,9 +129,8 @@ public class ShopItemController : MonoBehaviour {
 	
 	public void OnTouchDown1()
 	{
-	    // StopCoroutine by name does not stop coroutines started with StartCoroutine(IEnumerator),
-	    // as SetAtNearest is, so a running snap can keep going during a drag.
-	    StopCoroutine("SetAtNearest");
+	    // SetAtNearest is started from its enumerator, so only StopAllCoroutines stops a running snap.
+	    StopAllCoroutines();
 	    time = Time.time;
 	    onTouch = true;
 	    // Viewport y runs 0 to 1, so one full screen height of dragging equals 5 rows.

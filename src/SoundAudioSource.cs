@@ -35,6 +35,12 @@ public class SoundAudioSource : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        Global.ChangeMusicVolume -= UpdateMusic;
+        Global.ChangeSoundVolume -= UpdateSound;
+    }
+
     void UpdateAudio()
     {
         if (Music)

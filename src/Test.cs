@@ -15,6 +15,7 @@ public class Test : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        shooting = false;
         for (int i = 0; i < Input.touchCount; i++)
         {
             // A touch counts only if it is no more than 160 px left of and below the shoot
@@ -25,8 +26,6 @@ public class Test : MonoBehaviour
                 {
                     if (Input.GetTouch(i).phase == TouchPhase.Began || Input.GetTouch(i).phase == TouchPhase.Moved || Input.GetTouch(i).phase == TouchPhase.Stationary)
                     {
-                        // Shooting is never reset when no touch falls in that region, so it keeps
-                        // its last value.
                         shooting = true;
                     }
                     else

@@ -12,14 +12,19 @@ public class WriteCurrency : MonoBehaviour
 	// Use this for initialization
 	void Start () {
 
-        // Refreshes after purchases, and the label is also refreshed every frame in Update. This
-        // subscription is never removed.
+        // Refreshes after purchases, and the label is also refreshed every frame in Update. The
+        // subscription is removed in OnDestroy.
         Unibiller.onPurchaseComplete  += UpdateCurrency;
 
         // Passing null is allowed because the item argument is never read.
         UpdateCurrency(null);
 		
 	}
+
+    void OnDestroy()
+    {
+        Unibiller.onPurchaseComplete -= UpdateCurrency;
+    }
 	
 	// Update is called once per frame
 	void Update () {

@@ -115,7 +115,9 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		public GameObject gameObject { get; internal set; }
+		GameObject owner;
+		// As in Unity, a destroyed component no longer reaches its GameObject.
+		public GameObject gameObject { get { if (destroyed) throw new MissingReferenceException(); return owner; } internal set { owner = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
@@ -165,8 +167,11 @@ namespace UnityEngine
 			return Host.StartRoutine(this, (IEnumerator)m.Invoke(this, null), methodName);
 		}
 		public void StopCoroutine(string methodName) { Host.StopRoutines(this, methodName); }
+		public void StopAllCoroutines() { Host.StopRoutines(this, null); }
 		public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Pending(this, methodName, Time.time + time)); }
 	}
+
+	public class MissingReferenceException : Exception { }
 
 	public class YieldInstruction { }
 

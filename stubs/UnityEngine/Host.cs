@@ -288,8 +288,8 @@ namespace UnityEngine
 				if (b.enabled && b.gameObject.activeInHierarchy) Message(b, "OnDisable");
 				Message(b, "OnDestroy");
 			}
-			c.destroyed = true;
 			c.gameObject.components.Remove(c);
+			c.destroyed = true;
 			if (b != null) behaviours.Remove(b);
 		}
 

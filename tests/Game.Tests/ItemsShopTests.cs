@@ -62,5 +62,20 @@ public class ItemsShopTests : MenuTest
 		Host.Seconds(1);
 		Assert.Equal(160f, rows[3].transform.localPosition.y);
 		Assert.False(popup.BuyItemGoldPopup.activeSelf);
+		// A slow fling coasts, then a single snap moves under 0.17 rows a frame; a touch stops the snap.
+		Swipe(rows[5], 0.25f, 360, 360, 367.2f);
+		float last = rows[0].transform.localPosition.y, step = 0;
+		for (int i = 0; i < 90; i++, last = rows[0].transform.localPosition.y)
+		{
+			Host.Frame();
+			step = Mathf.Max(step, Mathf.Abs(rows[0].transform.localPosition.y - last));
+		}
+		Assert.Equal(160f + 4 * 120, rows[0].transform.localPosition.y);
+		Assert.True(step < 20f);
+		Swipe(rows[5], 0.5f, 360, 324, 324);
+		last = rows[0].transform.localPosition.y;
+		Host.PointerDown(rows[5].gameObject, new Vector3(600, 324));
+		Host.Frame(5);
+		Assert.Equal(last, rows[0].transform.localPosition.y);
 	}
 }

@@ -101,6 +101,7 @@ public class LaunchTests : GameTest
 		Assert.True(loader != null);
 		Host.Seconds(0.3f);
 		Assert.True(loader == null);
+		AdManager.CloseAd(false);
 	}
 
 	[Fact]
@@ -120,5 +121,9 @@ public class LaunchTests : GameTest
 		Assert.Equal(8, EnemysData.GetEnemyEXP(EnemysNormalType.Footman, EnemyColorEnum.Plain));
 		Assert.Equal(0.3f, BossMissionAIData.GetAIWalkZChance(3));
 		Assert.Equal(0.4f, BossMissionAIData.GetAIJump1Chance(10));
+		Host.RegisterPrefab("Data/IAPS", new TextAsset(((TextAsset)Resources.Load("Data/IAPS")).text.Replace("\n", "\r\n")));
+		PurchaseData.ForcedInitialize();
+		Assert.True(PurchaseData.NormalPurchaseSKU("gold75"));
+		Assert.Equal("SILVER37500", PurchaseData.GetIDByIAPID("silver37500"));
 	}
 }

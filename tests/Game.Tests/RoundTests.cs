@@ -237,7 +237,7 @@ public class RoundTests : GameTest
 		Assert.False(gc.Revive.activeSelf);
 		Host.Frame(60);
 		Assert.False(GameController.isPause);
-		gc.playercontroller.HP = 0;
+		gc.playercontroller.HP = 0.9f;
 		Host.Frame();
 		Assert.True(gc.Revive.activeSelf);
 		gc.ReviveCancel();

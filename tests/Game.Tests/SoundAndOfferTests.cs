@@ -83,6 +83,9 @@ public class SoundAndOfferTests : GameTest
 		Assert.True(t.shooting);
 		Touch(1010, 310, TouchPhase.Ended);
 		Assert.False(t.shooting);
+		Touch(1000, 300, TouchPhase.Began);
+		Touch(700, 300, TouchPhase.Ended);
+		Assert.False(t.shooting);
 	}
 
 	[Theory, InlineData(870, 300), InlineData(1000, 190)]

@@ -217,11 +217,11 @@ public class BankItemsController : MonoBehaviour {
 	{
 		// Target is the nearest whole index clamped to [-(Length - 3), 0]. Steps of 0.08 against a
 		// 0.05 tolerance cannot jump past the band, so it settles and then rounds.
-		if((float)actualPosition - Mathf.RoundToInt(Mathf.Clamp(actualPosition, -(BankItems.Length - 3), 0)) > 0.05f){
+		if(actualPosition - Mathf.RoundToInt(Mathf.Clamp(actualPosition, -(BankItems.Length - 3), 0)) > 0.05f){
 			actualPosition -= 0.08f;
             yield return 0;
 			StartCoroutine (SetAtNearest());
-		}else if((float)actualPosition - Mathf.RoundToInt(Mathf.Clamp(actualPosition, -(BankItems.Length - 3), 0)) < -0.05f){
+		}else if(actualPosition - Mathf.RoundToInt(Mathf.Clamp(actualPosition, -(BankItems.Length - 3), 0)) < -0.05f){
 			actualPosition += 0.08f;
             yield return 0;
 			StartCoroutine (SetAtNearest());

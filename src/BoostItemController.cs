@@ -191,11 +191,11 @@ public class BoostItemController : MonoBehaviour {
 	public IEnumerator SetAtNearest()
 	{
 		// Same snapping as the bank list, but clamped to [-(Length - 4), 0].
-		if((float)actualPosition - Mathf.RoundToInt(Mathf.Clamp(actualPosition, -(BoostItems.Length - 4), 0)) > 0.05f){
+		if(actualPosition - Mathf.RoundToInt(Mathf.Clamp(actualPosition, -(BoostItems.Length - 4), 0)) > 0.05f){
 			actualPosition -= 0.08f;
             yield return 0;
 			StartCoroutine (SetAtNearest());
-		}else if((float)actualPosition - Mathf.RoundToInt(Mathf.Clamp(actualPosition, -(BoostItems.Length - 4), 0)) < -0.05f){
+		}else if(actualPosition - Mathf.RoundToInt(Mathf.Clamp(actualPosition, -(BoostItems.Length - 4), 0)) < -0.05f){
 			actualPosition += 0.08f;
             yield return 0;
 			StartCoroutine (SetAtNearest());

@@ -483,13 +483,13 @@ public class GameController : MonoBehaviour
         float GoldReward = 0f;
         if (this.gamemode == GameModeEnum.KillBoss)
         {
-            NormalReward = (float)BossMissionsData.GetNormalCoinsReward(this.difficulty, this.Mission);
-            GoldReward = (float)BossMissionsData.GetGoldCoinsReward(this.difficulty, this.Mission);
+            NormalReward = BossMissionsData.GetNormalCoinsReward(this.difficulty, this.Mission);
+            GoldReward = BossMissionsData.GetGoldCoinsReward(this.difficulty, this.Mission);
         }
         else
         {
-            NormalReward = (float)MissionData.GetNormalCoinsReward(this.difficulty, this.Mission);
-            GoldReward = (float)MissionData.GetGoldCoinsReward(this.difficulty, this.Mission);
+            NormalReward = MissionData.GetNormalCoinsReward(this.difficulty, this.Mission);
+            GoldReward = MissionData.GetGoldCoinsReward(this.difficulty, this.Mission);
         }
         if (this.playercontroller.PrimaryGun != null)
         {
@@ -727,7 +727,7 @@ public class GameController : MonoBehaviour
                 GunData.SetGunOVERHEATED(playercontroller.PrimaryGun.ID, playercontroller.PrimaryGun.OVERHEATED);
                 OverheatCost = GunData.GetGunOVERHEATCost(playercontroller.PrimaryGun.ID, 0);
                 // The cost is truncated to int before being compared with the coin balance.
-                if ((decimal)(int)OverheatCost <= Unibiller.GetCurrencyBalance(CurrencyEnum.NormalCoins.ToString()))
+                if ((int)OverheatCost <= Unibiller.GetCurrencyBalance(CurrencyEnum.NormalCoins.ToString()))
                 {
                     Unibiller.DebitBalance(CurrencyEnum.NormalCoins.ToString(), (int)OverheatCost);
                     GunData.SetGunOVERHEATED(playercontroller.PrimaryGun.ID, 0);
@@ -737,7 +737,7 @@ public class GameController : MonoBehaviour
             case WeaponEnum.Secondary:
                 GunData.SetGunOVERHEATED(playercontroller.SecondaryGun.ID, playercontroller.SecondaryGun.OVERHEATED);
                 OverheatCost = GunData.GetGunOVERHEATCost(playercontroller.SecondaryGun.ID, 0);
-                if ((decimal)(int)OverheatCost <= Unibiller.GetCurrencyBalance(CurrencyEnum.NormalCoins.ToString()))
+                if ((int)OverheatCost <= Unibiller.GetCurrencyBalance(CurrencyEnum.NormalCoins.ToString()))
                 {
                     Unibiller.DebitBalance(CurrencyEnum.NormalCoins.ToString(), (int)OverheatCost);
                     GunData.SetGunOVERHEATED(playercontroller.SecondaryGun.ID, 0);

@@ -61,7 +61,7 @@ public class Loader : MonoBehaviour {
         DontDestroyOnLoad(gameObject);
 
         StartCoroutine("TextLoading");
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         MenuController.RunFromLoader = true;
 

@@ -115,7 +115,7 @@ public class ShopItemController : MonoBehaviour {
 	        }
 	        
 	        // A row without a second sprite hides its second slot entirely.
-	        if (shopItemObjects[i].SecondSprite != (Sprite)null)
+	        if (shopItemObjects[i].SecondSprite != null)
 	        {
 	            ShopItems[i].ShopItemPlaceHolderSecond.sprite = shopItemObjects[i].SecondSprite;
 	            ShopItems[i].ShopItemAmountSecond.text = "x" + shopItemObjects[i].SecondAmount.ToString();

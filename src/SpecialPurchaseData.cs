@@ -17,7 +17,7 @@ public class SpecialPurchaseData : MonoBehaviour
 	{
 	    tsv = Resources.Load("Data/SpecialIAPS") as TextAsset;
 	    // Init is set even when the file is missing, so the load is not tried again.
-	    if (tsv != (TextAsset)null)
+	    if (tsv != null)
 	    {
 		lines = tsv.text.Split('\n');
 	    }

@@ -68,7 +68,7 @@ public class BankItemsController : MonoBehaviour {
 
 	public void Show(){
         Global.ShopEntry++;
-		MonoBehExtensions.StartCoroutine(this, new MonoBehExtensions.CoroutineTask(MoveToFocus));
+		this.StartCoroutine(MoveToFocus);
 	}
 
 	IEnumerator MoveToFocus(){

@@ -146,7 +146,7 @@ public class GameController : MonoBehaviour
         Application.targetFrameRate = 30;
         for (int i = 0; i < TestObjs.Length; i++)
         {
-            Instantiate(TestObjs[i], Vector3.zero, base.transform.localRotation);
+            Instantiate(TestObjs[i], Vector3.zero, transform.localRotation);
         }
         Global.BackAction = null;
         HealMercenaryButton.SetActive(false);
@@ -316,7 +316,7 @@ public class GameController : MonoBehaviour
                 if (EnemyKilled >= EnemyToKill)
                 {
                     StopGame();
-                    MonoBehExtensions.StartCoroutine(this, EndGame);
+                    this.StartCoroutine(EndGame);
                 }
                 break;
             case GameModeEnum.SurviveMode:
@@ -338,7 +338,7 @@ public class GameController : MonoBehaviour
                 if (TimeToSurvive <= 0f)
                 {
                     StopGame();
-                    MonoBehExtensions.StartCoroutine(this, EndGame);
+                    this.StartCoroutine(EndGame);
                 }
                 break;
             case GameModeEnum.KillBoss:
@@ -346,7 +346,7 @@ public class GameController : MonoBehaviour
                 if (BossToKill != null && BossToKill.HP <= 0f)
                 {
                     StopGame();
-                    MonoBehExtensions.StartCoroutine(this, EndGame);
+                    this.StartCoroutine(EndGame);
                 }
                 break;
         }
@@ -404,7 +404,7 @@ public class GameController : MonoBehaviour
             playercontroller.HP = 0f;
             Time.timeScale = 1f;
             StopGame();
-            MonoBehExtensions.StartCoroutine(this, EndGame);
+            this.StartCoroutine(EndGame);
         }
         else
         {
@@ -431,7 +431,7 @@ public class GameController : MonoBehaviour
         else
         {
             StopGame();
-            MonoBehExtensions.StartCoroutine(this, EndGame);
+            this.StartCoroutine(EndGame);
         }
     }
 
@@ -616,7 +616,7 @@ public class GameController : MonoBehaviour
                     int i = MissionData.MissionToRun;
                     // The boss prefab alternates by mission parity, so Bosses needs at least two
                     // entries.
-                    GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Bosses[i % 2], BossSpawnPlaceHolder.transform.position, BossSpawnPlaceHolder.transform.rotation);
+                    GameObject gameObject = (GameObject)Instantiate(Bosses[i % 2], BossSpawnPlaceHolder.transform.position, BossSpawnPlaceHolder.transform.rotation);
                     BossToKill = gameObject.GetComponent<BossController>();
                 }
                 break;
@@ -664,7 +664,7 @@ public class GameController : MonoBehaviour
     {
         if (MercenaryData.MercenaryHired() != 0)
         {
-            MercenaryHired = ((GameObject)UnityEngine.Object.Instantiate(Mercerys[MercenaryData.MercenaryHired() - 1], MerceneryPlaceHolder.transform.position, MerceneryPlaceHolder.transform.rotation)).GetComponent<MercenaryAIController>();
+            MercenaryHired = ((GameObject)Instantiate(Mercerys[MercenaryData.MercenaryHired() - 1], MerceneryPlaceHolder.transform.position, MerceneryPlaceHolder.transform.rotation)).GetComponent<MercenaryAIController>();
             // Parented to the placeholder so it follows that object's transform.
             MercenaryHired.transform.parent = MerceneryPlaceHolder.transform;
             MercenaryHired.gameController = this;
@@ -688,7 +688,7 @@ public class GameController : MonoBehaviour
         Revive.SetActive(false);
         Time.timeScale = 1f;
         StopGame();
-        MonoBehExtensions.StartCoroutine(this, EndGame);
+        this.StartCoroutine(EndGame);
     }
 
     /// <summary>

@@ -246,7 +246,7 @@ public class PopupController : MonoBehaviour {
             levelUP.BoostSptiteplaceHolder.sprite = Boost;
         }
         else{
-            levelUP.BoostRewardObj.SetActive(false);;
+            levelUP.BoostRewardObj.SetActive(false);
         }
         if (FirstSprite != null) {
             levelUP.UnlockItems.SetActive(true);

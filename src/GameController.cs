@@ -162,9 +162,7 @@ public class GameController : MonoBehaviour
             // multiplier to coins or XP.
             if (DailyRewardController.CanGetDailyReward())
             {
-                int RewardNo = DailyRewardController.GetRewardNo();
-
-                dailyReward = (DailyRewardEnum)RewardNo;
+                dailyReward = (DailyRewardEnum)DailyRewardController.GetRewardNo();
                 DailyRewardController.GetReward();
                 switch (dailyReward)
                 {
@@ -613,11 +611,10 @@ public class GameController : MonoBehaviour
                 {
                     guicontroller.skull.SetActive(true);
                     guicontroller.time.SetActive(false);
-                    int i = MissionData.MissionToRun;
                     // The boss prefab alternates by mission parity, so Bosses needs at least two
                     // entries.
-                    GameObject gameObject = (GameObject)Instantiate(Bosses[i % 2], BossSpawnPlaceHolder.transform.position, BossSpawnPlaceHolder.transform.rotation);
-                    BossToKill = gameObject.GetComponent<BossController>();
+                    GameObject boss = (GameObject)Instantiate(Bosses[MissionData.MissionToRun % 2], BossSpawnPlaceHolder.transform.position, BossSpawnPlaceHolder.transform.rotation);
+                    BossToKill = boss.GetComponent<BossController>();
                 }
                 break;
         }

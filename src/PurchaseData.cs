@@ -67,18 +67,16 @@ public class PurchaseData : MonoBehaviour
 	if (!Init)
 	    Initialize();
 
-	int res = -1;
 	for (int i = 1; i < lines.Length; i++)
 	    {
 		string[] linesd = lines[i].Split('\t');            
 
 		if (linesd[0] == ID)
 		    {
-			res = i;
-			return res;
+			return i;
 		    }
 	    }
-	return res;
+	return -1;
     }
 
     /// <summary>
@@ -90,18 +88,16 @@ public class PurchaseData : MonoBehaviour
 	if (!Init)
 	    Initialize();
 
-	int res = 0;
 	for (int i = 1; i < lines.Length; i++)
 	    {
 		string[] linesd = lines[i].Split('\t');            
 
 		if (linesd[7].Replace("\r",string.Empty) == IAPID)
 		    {
-			res = i;
-			return res;
+			return i;
 		    }
 	    }
-	return res;
+	return 0;
     }
 
     public static string GetIDByIAPID(string IAPID)

@@ -30,8 +30,6 @@ public class SpecialPurchaseData : MonoBehaviour
 	if (!Init)
 	    Initialize();
 
-	int res = -1;
-
 	if (lines != null)
 	{
 	    for (int i = 1; i < lines.Length; i++)
@@ -41,12 +39,11 @@ public class SpecialPurchaseData : MonoBehaviour
     	// Strips '\r' from column 7 before comparing, so plain IAPIDs match.
     	if (linesd[7].Replace("\r",string.Empty) == IAPID)
     	    {
-    		res = i;
-    		return res;
+    		return i;
     	    }
     	}
     }
-	return res;
+	return -1;
     }
     public static int GetCount()
     {
@@ -89,18 +86,16 @@ public class SpecialPurchaseData : MonoBehaviour
     {
         if (!Init)
 	        Initialize();
-        int res = 0;
 	    for (int i = 1; i < lines.Length; i++)
         {
 		    string[] linesd = lines[i].Split('\t');            
 
 		    if (linesd[0] == ID)
             {
-	        		res = i;
-		    	    return res;
+		    	    return i;
 		        }
 	    }
-        return res;
+        return 0;
     }
 
     public static string GetIAPID (int ID)

@@ -126,11 +126,11 @@ public class BankItemsController : MonoBehaviour {
 		BankItems = new BankItem[IAPKeys.Length];
 
 		for(int i = 0; i < IAPKeys.Length; i++){
-			Vector3 startPosition = new Vector3(135, 160 - i * 165, -1);
-			GameObject firstItem = (GameObject) Instantiate(BankItemPrefab, startPosition, gameObject.transform.rotation);
-			firstItem.transform.parent = gameObject.transform;
-			firstItem.transform.localPosition = startPosition;
-			BankItems[i] = firstItem.GetComponent<BankItem>();
+			Vector3 place = new Vector3(135, 160 - i * 165, -1);
+			GameObject item = (GameObject) Instantiate(BankItemPrefab, place, gameObject.transform.rotation);
+			item.transform.parent = gameObject.transform;
+			item.transform.localPosition = place;
+			BankItems[i] = item.GetComponent<BankItem>();
 			// Only the backup shop overrides the id; otherwise the value set on the prefab is
 			// kept.
 			if(ShopController.BackupShop){

@@ -83,22 +83,22 @@ public class BoostItemController : MonoBehaviour {
 	private void Init(){
 		// Counts how many of the three one-time boosts report -1; each one is left out of the
 		// list.
-		int israndom = 0;
+		int skipped = 0;
 		if(Global.GetBoostAmountICloude(BoostEnum.INFINITE_BULLETS) == -1){
-			israndom = israndom + 1;
+			skipped = skipped + 1;
 		}
 		
 		if(Global.GetBoostAmountICloude(BoostEnum.NO_RELOAD) == -1){
-			israndom = israndom + 1;
+			skipped = skipped + 1;
 		}
 		
 		if(Global.GetBoostAmountICloude(BoostEnum.ARMOR_PIERCING_BULLET) == -1){
-			israndom = israndom + 1;
+			skipped = skipped + 1;
 		}
 		
-		// Sized for the remaining rows. temp counts the rows actually filled.
-		BoostItems = new BoostItem[BoostObjects.Length - israndom];
-		int temp = 0;
+		// Sized for the remaining rows; row counts those actually filled.
+		BoostItems = new BoostItem[BoostObjects.Length - skipped];
+		int row = 0;
 		
 		for(int i = 0; i < BoostObjects.Length; i++){
 			
@@ -116,20 +116,20 @@ public class BoostItemController : MonoBehaviour {
 				continue;
 			}
 			
-			// Rows are placed by temp rather than i, so skipped entries leave no gap.
-			Vector3 startPosition = new Vector3(135, 160 - temp * 120, -1);
-			GameObject firstItem = (GameObject) Instantiate(BoostItemPrefab, startPosition, gameObject.transform.rotation);
-			firstItem.transform.parent = gameObject.transform;
-			firstItem.transform.localPosition = startPosition;
-			BoostItems[temp] = firstItem.GetComponent<BoostItem>();
-			BoostItems[temp].boostItemController = this;
-			BoostItems[temp].BoostPlaceHolder.sprite = BoostObjects[i].BoostTexture;
-			BoostItems[temp].Name.text = BoostObjects[i].Name;
-			BoostItems[temp].Infinite = BoostObjects[i].UnlimitedUse;
-			BoostItems[temp].Cost.text = BoostObjects[i].Cost.ToString();
-			BoostItems[temp].boost = BoostObjects[i].boost;
-			BoostItems[temp].Init();
-			temp = temp + 1;
+			// Rows are placed by row rather than i, so skipped entries leave no gap.
+			Vector3 place = new Vector3(135, 160 - row * 120, -1);
+			GameObject item = (GameObject) Instantiate(BoostItemPrefab, place, gameObject.transform.rotation);
+			item.transform.parent = gameObject.transform;
+			item.transform.localPosition = place;
+			BoostItems[row] = item.GetComponent<BoostItem>();
+			BoostItems[row].boostItemController = this;
+			BoostItems[row].BoostPlaceHolder.sprite = BoostObjects[i].BoostTexture;
+			BoostItems[row].Name.text = BoostObjects[i].Name;
+			BoostItems[row].Infinite = BoostObjects[i].UnlimitedUse;
+			BoostItems[row].Cost.text = BoostObjects[i].Cost.ToString();
+			BoostItems[row].boost = BoostObjects[i].boost;
+			BoostItems[row].Init();
+			row = row + 1;
 		}
 	}
 

@@ -98,10 +98,10 @@ public class ShopItemController : MonoBehaviour {
 	    for (int i = 0; i < shopItemObjects.Length; i++)
 	    {
 	        Vector3 place = new Vector3(135 ,160 - i * 120,-1);
-	        GameObject temp = (GameObject) Instantiate(ShopItemPrefab,place,this.gameObject.transform.rotation);
-	        temp.transform.parent = this.gameObject.transform;
-	        temp.transform.localPosition = place;
-	        ShopItems[i] = temp.GetComponent<ShopItem>();
+	        GameObject item = (GameObject) Instantiate(ShopItemPrefab,place,this.gameObject.transform.rotation);
+	        item.transform.parent = this.gameObject.transform;
+	        item.transform.localPosition = place;
+	        ShopItems[i] = item.GetComponent<ShopItem>();
 	        ShopItems[i].shopItemController = this;
 	        ShopItems[i].ID = i;
 	        

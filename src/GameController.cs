@@ -282,7 +282,7 @@ public class GameController : MonoBehaviour
         if (!isPause && inGame)
         {
             TimeToSurvive -= Time.deltaTime;
-            UpdateRequiremen();
+            UpdateRequirements();
         }
     }
 
@@ -290,7 +290,7 @@ public class GameController : MonoBehaviour
     /// Checks the win condition for the current mode, then player death unless the win stopped the
     /// round in this frame.
     /// </summary>
-    private void UpdateRequiremen()
+    private void UpdateRequirements()
     {
         switch (gamemode)
         {

@@ -48,10 +48,10 @@ public class PurchaseData : MonoBehaviour
 	// Starts at 1 to skip the header row; a row with fewer than eight columns throws here.
 	for (int i = 1; i < lines.Length; i++)
 	    {
-		string[] linesd = lines[i].Split('\t');            
+		string[] columns = lines[i].Split('\t');            
 
 		// Strips '\r' from column 7, the last field, before comparing.
-		if (linesd[7].Replace("\r",string.Empty) == SKU) // IAPID
+		if (columns[7].Replace("\r",string.Empty) == SKU) // IAPID
 		    {
 			return true;
 		    }
@@ -69,9 +69,9 @@ public class PurchaseData : MonoBehaviour
 
 	for (int i = 1; i < lines.Length; i++)
 	    {
-		string[] linesd = lines[i].Split('\t');            
+		string[] columns = lines[i].Split('\t');            
 
-		if (linesd[0] == ID)
+		if (columns[0] == ID)
 		    {
 			return i;
 		    }
@@ -90,9 +90,9 @@ public class PurchaseData : MonoBehaviour
 
 	for (int i = 1; i < lines.Length; i++)
 	    {
-		string[] linesd = lines[i].Split('\t');            
+		string[] columns = lines[i].Split('\t');            
 
-		if (linesd[7].Replace("\r",string.Empty) == IAPID)
+		if (columns[7].Replace("\r",string.Empty) == IAPID)
 		    {
 			return i;
 		    }
@@ -106,8 +106,8 @@ public class PurchaseData : MonoBehaviour
 	    Initialize();
 
 	int row = GetPurchaseRowByIAPID(IAPID);
-	string[] linesd = lines[row].Split('\t');            
-	return linesd[0].Replace("\r",string.Empty);
+	string[] columns = lines[row].Split('\t');            
+	return columns[0].Replace("\r",string.Empty);
     }
 
 
@@ -127,12 +127,12 @@ public class PurchaseData : MonoBehaviour
 	if (!Init)
 	    Initialize();
 	int row = GetPurchaseRow(ID);
-	string[] linesd = lines[row].Split('\t');       
+	string[] columns = lines[row].Split('\t');       
 
-	if (linesd[1] == string.Empty)
+	if (columns[1] == string.Empty)
 	    return 0;
 	    
-	return int.Parse(linesd[1]);
+	return int.Parse(columns[1]);
     }
 
     public static int GetRealGold(string ID)
@@ -140,11 +140,11 @@ public class PurchaseData : MonoBehaviour
 	if (!Init)
 	    Initialize();
 	int row = GetPurchaseRow(ID);
-	string[] linesd = lines[row].Split('\t');            
-	if (linesd[2] == string.Empty)
+	string[] columns = lines[row].Split('\t');            
+	if (columns[2] == string.Empty)
 	    return 0;
 	    
-	return int.Parse(linesd[2]);
+	return int.Parse(columns[2]);
     }
 
     public static int GetFakeSilver(string ID)
@@ -152,11 +152,11 @@ public class PurchaseData : MonoBehaviour
 	if (!Init)
 	    Initialize();
 	int row = GetPurchaseRow(ID);
-	string[] linesd = lines[row].Split('\t');            
-	if (linesd[3] == string.Empty)
+	string[] columns = lines[row].Split('\t');            
+	if (columns[3] == string.Empty)
 	    return 0;
 	    
-	return int.Parse(linesd[3]);
+	return int.Parse(columns[3]);
     }
 
     public static int GetRealSilver(string ID)
@@ -164,11 +164,11 @@ public class PurchaseData : MonoBehaviour
 	if (!Init)
 	    Initialize();
 	int row = GetPurchaseRow(ID);
-	string[] linesd = lines[row].Split('\t');            
-	if (linesd[4] == string.Empty)
+	string[] columns = lines[row].Split('\t');            
+	if (columns[4] == string.Empty)
 	    return 0;
 	    
-	return int.Parse(linesd[4]);
+	return int.Parse(columns[4]);
     }
 
     public static string GetDesc(string ID)
@@ -176,8 +176,8 @@ public class PurchaseData : MonoBehaviour
 	if (!Init)
 	    Initialize();
 	int row = GetPurchaseRow(ID);
-	string[] linesd = lines[row].Split('\t');            
-	return linesd[5];
+	string[] columns = lines[row].Split('\t');            
+	return columns[5];
     }
 
     /// <summary>
@@ -190,9 +190,9 @@ public class PurchaseData : MonoBehaviour
 	int row = GetPurchaseRow(ID);
 	if (row == -1)
 	    return 0;
-	string[] linesd = lines[row].Split('\t');            
+	string[] columns = lines[row].Split('\t');            
 	double realprice = 0;
-	double.TryParse(linesd[6],out realprice);
+	double.TryParse(columns[6],out realprice);
 	return realprice;
     }
 
@@ -203,9 +203,9 @@ public class PurchaseData : MonoBehaviour
 	int row = GetPurchaseRow(ID);
 	if (row == -1)
 	    return string.Empty;
-	string[] linesd = lines[row].Split('\t');            
+	string[] columns = lines[row].Split('\t');            
 	// Trims newline characters and strips '\r' because column 7 is the last field of the line.
-	return linesd[7].TrimEnd(System.Environment.NewLine.ToCharArray()).Replace("\r",string.Empty);
+	return columns[7].TrimEnd(System.Environment.NewLine.ToCharArray()).Replace("\r",string.Empty);
     }
 
     /// <summary>
@@ -216,7 +216,7 @@ public class PurchaseData : MonoBehaviour
 	if (!Init)
 	    Initialize();
 	
-	string[] linesd = lines[ID].Split('\t');            
-	return linesd[7].TrimEnd(System.Environment.NewLine.ToCharArray()).Replace("\r",string.Empty);
+	string[] columns = lines[ID].Split('\t');            
+	return columns[7].TrimEnd(System.Environment.NewLine.ToCharArray()).Replace("\r",string.Empty);
     }
 }

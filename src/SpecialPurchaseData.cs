@@ -34,10 +34,10 @@ public class SpecialPurchaseData : MonoBehaviour
 	{
 	    for (int i = 1; i < lines.Length; i++)
 	    {
-    	string[] linesd = lines[i].Split('\t');            
+    	string[] columns = lines[i].Split('\t');            
 
     	// Strips '\r' from column 7 before comparing, so plain IAPIDs match.
-    	if (linesd[7].Replace("\r",string.Empty) == IAPID)
+    	if (columns[7].Replace("\r",string.Empty) == IAPID)
     	    {
     		return i;
     	    }
@@ -62,8 +62,8 @@ public class SpecialPurchaseData : MonoBehaviour
 	    int row = GetPurchaseRowByIAPID(IAPID);
 	    // Returns an empty string for an unknown IAPID, before lines is indexed.
 	    if (row == -1) return string.Empty;
-	    string[] linesd = lines[row].Split('\t');
-	    return linesd[0];
+	    string[] columns = lines[row].Split('\t');
+	    return columns[0];
     }
     
     public static double GetRealPriceInUSD(string ID)
@@ -73,9 +73,9 @@ public class SpecialPurchaseData : MonoBehaviour
 	// GetPurchaseRow returns the header row 0 for an unknown ID, so the header's column 6 is
 	// parsed and usually yields 0.
 	int row = GetPurchaseRow(ID);
-	string[] linesd = lines[row].Split('\t');            
+	string[] columns = lines[row].Split('\t');            
 	double realprice = 0;
-	double.TryParse(linesd[6],out realprice);
+	double.TryParse(columns[6],out realprice);
 	return realprice;
     }
     
@@ -88,9 +88,9 @@ public class SpecialPurchaseData : MonoBehaviour
 	        Initialize();
 	    for (int i = 1; i < lines.Length; i++)
         {
-		    string[] linesd = lines[i].Split('\t');            
+		    string[] columns = lines[i].Split('\t');            
 
-		    if (linesd[0] == ID)
+		    if (columns[0] == ID)
             {
 		    	    return i;
 		        }
@@ -103,8 +103,8 @@ public class SpecialPurchaseData : MonoBehaviour
         if (!Init)
             Initialize();
 
-        string [] linesd = lines[ID].Split('\t');            
-        return linesd[7].TrimEnd (System.Environment.NewLine.ToCharArray()).Replace("\r", string.Empty);
+        string [] columns = lines[ID].Split('\t');            
+        return columns[7].TrimEnd (System.Environment.NewLine.ToCharArray()).Replace("\r", string.Empty);
     }
 
     public static string GetIAPID(string ID)
@@ -113,7 +113,7 @@ public class SpecialPurchaseData : MonoBehaviour
 	    Initialize();
 	
 	int row = GetPurchaseRow(ID);
-	string[] linesd = lines[row].Split('\t');            
-	return linesd[7].TrimEnd(System.Environment.NewLine.ToCharArray()).Replace("\r",string.Empty);
+	string[] columns = lines[row].Split('\t');            
+	return columns[7].TrimEnd(System.Environment.NewLine.ToCharArray()).Replace("\r",string.Empty);
     }
 }
